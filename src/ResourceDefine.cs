@@ -1,0 +1,19 @@
+public class ResourceDefine {
+
+    /// <summary>
+    /// Folder prefixes under Resources, each ending in a slash so a file name can follow.
+    /// </summary>
+    public const string UIPath = "UIPrefab/";
+    
+    public const string Image = "Image/";
+
+    public const string TablePath = "Tables/";
+    public const string Spinners = "Spinners/";
+    public const string CustomSpinner = "CustomSpinner/";
+
+    
+    public const string Sounds = "Sounds/";
+    
+    public const string Ad = "AD/";
+
+}
