@@ -10,7 +10,7 @@ public class UIBase : MonoBehaviour
 
     public enum ButtonAniType
     {
-        None,      //无动画
+        none,      //无动画
         normalScale,     //全按钮通用动画
         shake    //抖动动画
     }
@@ -26,7 +26,7 @@ public class UIBase : MonoBehaviour
     public void BindButton(
       Button btn,
       UnityAction callback,
-      ButtonAniType type,
+      ButtonAniType type = ButtonAniType.normalScale,
       bool debounce = true,
       float debounceTime = 0f,
       int sound = 118)
@@ -38,6 +38,27 @@ public class UIBase : MonoBehaviour
             btn.gameObject.AddComponent<ButtonTweenControl>();
         }
         btn.GetComponent<ButtonTweenControl>().AddListener((int)type, callback, debounce, debounceTime, sound);
+    }
+    /// <summary>
+    /// 按名字绑定按钮: finds the Button among the children and binds it as above. The bool stands
+    /// where that overload takes the debounce time; callers pass false, which adds no time.
+    /// </summary>
+    public void BindButton(
+      string name,
+      UnityAction callback,
+      ButtonAniType type = ButtonAniType.normalScale,
+      bool debounce = true,
+      bool debounceTime = false,
+      int sound = 118)
+    {
+        BindButton(gameObject.FindChild<Button>(name), callback, type, debounce, 0f, sound);
+    }
+    /// <summary>
+    /// 设置文字
+    /// </summary>
+    public void BindText(string name, string text)
+    {
+        gameObject.FindChild<Text>(name).text = text;
     }
     public void BindToggle(Toggle toggle, UnityAction<bool> callback)
     {
