@@ -25,6 +25,12 @@ public sealed class Play : IDisposable
         Player = new GamePlayer(GamePlayer.FindResources(), Save);
     }
 
+    /// <summary>Quits and starts again on the same save.</summary>
+    public void Relaunch()
+    {
+        Player = new GamePlayer(GamePlayer.FindResources(), Save);
+    }
+
     /// <summary>A save where today is signed and the guide was seen.</summary>
     public static string[] Seen(params string[] prefs)
     {
