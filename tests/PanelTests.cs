@@ -204,7 +204,8 @@ public class PanelTests
             var reels = new[] { "TR1", "TR2", "TR3", "TotleRate" }.Select(name => Object.FindObjectsOfType<Text>().Single(t => t.name == name)).ToList();
             play.Do("tap Btn_Spin", "wait 3");
             Assert.Equal("x1.0", reels[0].text);
-            float total = reels.Take(3).Sum(t => float.Parse(t.text.Replace("<color=red>", "").Replace("</color>", "").Replace("x", "")));
+            var rates = reels.Take(3).Select(t => float.Parse(t.text.Replace("<color=red>", "").Replace("</color>", "").Replace("x", ""))).ToList();
+            float total = rates[0] + rates[1] + rates[2];
             Assert.Equal("x" + total, reels[3].text);
             Assert.Equal(100 + (int)(500 * float.Parse(total.ToString())), Player.main.Coin);
             Assert.Equal(20, Player.main.Star);

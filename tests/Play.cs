@@ -16,13 +16,24 @@ public sealed class Play : IDisposable
     public GamePlayer Player;
 
     /// <summary>Starts the game on a save holding the given key=value lines.</summary>
-    public Play(params string[] prefs)
+    public Play(params string[] prefs) : this(null, prefs)
+    {
+        Player = new GamePlayer(GamePlayer.FindResources(), Save);
+    }
+
+    Play(string resources, string[] prefs)
     {
         Directory.CreateDirectory(Save);
         File.WriteAllLines(Path.Combine(Save, "PlayerPrefs.txt"), prefs);
         Console.SetOut(output);
         Console.SetError(errors);
-        Player = new GamePlayer(GamePlayer.FindResources(), Save);
+        if (resources != null) EngineLoop.Setup(resources, Save);
+    }
+
+    /// <summary>An empty scene, without the game, loading from the given Resources folder.</summary>
+    public static Play Scene(string resources = null)
+    {
+        return new Play(resources ?? GamePlayer.FindResources(), new string[0]);
     }
 
     /// <summary>Quits and starts again on the same save.</summary>

@@ -320,6 +320,7 @@ namespace UnityEngine
             routines.Clear();
             DG.Tweening.DOTween.Clear();
             Resources.Clear();
+            Input.Clear();
             Time.time = 0;
             frameCount = 0;
             ResourcesPath = resourcesPath;

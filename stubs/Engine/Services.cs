@@ -36,6 +36,12 @@ namespace UnityEngine
             nextPosition = position;
         }
 
+        internal static void Clear()
+        {
+            held = heldBefore = nextHeld = false;
+            mousePosition = nextPosition = Vector3.zero;
+        }
+
         internal static void BeginFrame()
         {
             heldBefore = held;
