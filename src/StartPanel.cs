@@ -25,7 +25,7 @@ public class StartPanel : PanelLogic {
         Start.GetComponent<Image>().DOFade(1, 0.4f).SetUpdate(true).SetEase(Ease.Linear).SetDelay(0.5f);
         Start.transform.DOScale(1, 0.4f).SetUpdate(true).SetEase(Ease.OutBack).SetDelay(0.5f);
         BindButton(Start, GoLevelPanel, ButtonAniType.shake);
-        BindButton(gameObject.FindChild<Button>("GoldReward"), () => { UIManager.CreatePanel<GoldRewardPanel>(); }, ButtonAniType.shake);
+        BindButton("GoldReward", () => { UIManager.CreatePanel<GoldRewardPanel>(); }, ButtonAniType.shake);
 
     }
     #endregion

@@ -306,7 +306,7 @@ namespace UnityEngine
         static readonly List<Routine> routines = new List<Routine>();
         static bool inEndOfFrame;
 
-        public static int frameCount { get; private set; }
+        static int frameCount;
         public static string ResourcesPath { get; private set; }
         public static string SavePath { get; private set; }
 

@@ -69,8 +69,9 @@ public class GamePlayer
     public void Tap(string which)
     {
         int number;
-        if (!int.TryParse(which, out number)) Screen();
-        Button button = int.TryParse(which, out number)
+        bool byNumber = int.TryParse(which, out number);
+        if (!byNumber) Screen();
+        Button button = byNumber
             ? (number >= 1 && number <= buttons.Count ? buttons[number - 1] : null)
             : buttons.LastOrDefault(b => b.name == which);
         if (button == null) Console.WriteLine("no button " + which);
