@@ -53,7 +53,6 @@ namespace UnityEngine
         internal bool isAsset;
         bool m_Active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, false, false) { }
         internal GameObject(string name, bool rect, bool asset)
         {
@@ -173,10 +172,9 @@ namespace UnityEngine
 
         public void SetAsLastSibling()
         {
-            var list = m_Parent != null ? m_Parent.children : null;
-            if (list == null) return;
-            list.Remove(this);
-            list.Add(this);
+            if (m_Parent == null) return;
+            m_Parent.children.Remove(this);
+            m_Parent.children.Add(this);
         }
     }
 
@@ -307,13 +305,13 @@ namespace UnityEngine
         static bool inEndOfFrame;
 
         static int frameCount;
-        public static string ResourcesPath { get; private set; }
-        public static string SavePath { get; private set; }
+        internal static string ResourcesPath { get; private set; }
+        internal static string SavePath { get; private set; }
 
         /// <summary>Starts a fresh scene that loads from the given Resources folder and saves in the given one.</summary>
         public static void Setup(string resourcesPath, string savePath)
         {
-            foreach (var go in roots.ToArray()) Forget(go);
+            foreach (var go in roots.ToArray()) MarkDestroyed(go);
             roots.Clear();
             pendingDestroy.Clear();
             invokes.Clear();
@@ -329,7 +327,7 @@ namespace UnityEngine
             PlayerPrefs.Reload();
         }
 
-        static void Forget(GameObject go)
+        static void MarkDestroyed(GameObject go)
         {
             var all = new List<GameObject>();
             go.Collect(all);
@@ -349,7 +347,6 @@ namespace UnityEngine
         public static void Step(float deltaTime)
         {
             frameCount++;
-            Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Input.BeginFrame();
 
@@ -395,8 +392,12 @@ namespace UnityEngine
             }
             inEndOfFrame = false;
 
-            foreach (var obj in pendingDestroy.ToArray()) DestroyNow(obj);
-            pendingDestroy.Clear();
+            while (pendingDestroy.Count > 0)
+            {
+                Object obj = pendingDestroy[0];
+                pendingDestroy.RemoveAt(0);
+                DestroyNow(obj);
+            }
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -451,11 +452,7 @@ namespace UnityEngine
                     foreach (var c in g.components.OfType<Behaviour>()) Ended(c);
                 }
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform); else roots.Remove(go);
-                foreach (var g in all)
-                {
-                    g.destroyed = true;
-                    foreach (var c in g.components) c.destroyed = true;
-                }
+                MarkDestroyed(go);
             }
             else if (obj is Component c)
             {
