@@ -35,9 +35,7 @@ namespace UnityEngine
         /// <summary>The active components of type T in the scene, in hierarchy order.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            var all = new List<GameObject>();
-            foreach (var root in EngineLoop.roots.ToArray()) root.Collect(all);
-            return all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+            return EngineLoop.ActiveObjects().SelectMany(g => g.components.OfType<T>()).ToArray();
         }
 
         /// <summary>Takes effect at the end of the frame.</summary>
@@ -350,16 +348,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             Input.BeginFrame();
 
-            var behaviours = new List<Behaviour>();
-            foreach (var root in roots.ToArray())
-            {
-                var all = new List<GameObject>();
-                root.Collect(all);
-                foreach (var g in all)
-                {
-                    if (g.activeInHierarchy) behaviours.AddRange(g.components.OfType<Behaviour>().Where(b => b.enabled));
-                }
-            }
+            var behaviours = ActiveObjects().SelectMany(g => g.components.OfType<Behaviour>().Where(b => b.enabled)).ToList();
             foreach (var b in behaviours)
             {
                 if (!b.started && b.Alive)
@@ -398,6 +387,14 @@ namespace UnityEngine
                 pendingDestroy.RemoveAt(0);
                 DestroyNow(obj);
             }
+        }
+
+        /// <summary>The scene's active objects, in hierarchy order.</summary>
+        internal static List<GameObject> ActiveObjects()
+        {
+            var all = new List<GameObject>();
+            foreach (var root in roots.ToArray()) root.Collect(all);
+            return all.Where(g => g.activeInHierarchy).ToList();
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
