@@ -34,6 +34,7 @@ public class StoreStandIn : TJComponent, TJIAPInterface
 
 	public void QueryAll (TJIAPParam param)
 	{
+		Console.WriteLine ("[store] owned: " + string.Join (", ", owned));
 		if (owned.Count > 0) {
 			param.cbi.Call (PurchaseManager.EventType.成功, new List<string> (owned));
 		}
