@@ -142,9 +142,8 @@ public class ADTipPanel : PanelLogic
                         ClosePanel();
                     }).SetDelay(0.3f);
                 }
-                coin.transform.DOScale(0.5f, scaleTime);
+                coin.transform.DOScale(0.5f, scaleTime).OnComplete(() => Destroy(coin));
                 coinCount++;
-                Destroy(coin);
                 SoundControl.Instance.PlaySound("coinget", 1f);
             }).SetDelay(0.1f * i);
         }

@@ -118,7 +118,8 @@ public class GoldRewardPanel : PanelLogic
         }
         _slider.onValueChanged.AddListener(OnValueChanged);
         OnValueChanged(0);
-        // Keeps the star label in sync with later changes. Calling it once fills it in now.
+        // Keeps the star label in sync with later changes until Close. Calling it once fills it in
+        // now.
         Player.main.starChange.AppendCalls(onStarChange);
         onStarChange(null);
     }
@@ -133,6 +134,7 @@ public class GoldRewardPanel : PanelLogic
     /// </summary>
     public override void Close(bool pushSelf = true)
     {
+        Player.main.starChange.RemoveCalls(onStarChange);
         base.Close(pushSelf);
     }
 
@@ -151,7 +153,7 @@ public class GoldRewardPanel : PanelLogic
     {
         // The slider maps 0..1 to 0..maxGold. If that exceeds the balance, it is snapped back to
         // Coin/500 and value follows the clamped slider. A zero balance therefore forces 0 and
-        // disables Spin.
+        // disables Spin, as do fewer than the 10 stars that a spin costs.
         int gold = (int)(maxGold * value);
         if (gold > Player.main.Coin)
         {
@@ -159,7 +161,7 @@ public class GoldRewardPanel : PanelLogic
             _slider.value = gold / 500f;
             value = _slider.value;
         }
-        Btn_Spin.GetComponent<Button>().interactable = value != 0;
+        Btn_Spin.GetComponent<Button>().interactable = value != 0 && Player.main.Star >= 10;
         // Splits the stake into three digit boxes: hundreds, tens and ones. 500 is the largest
         // value, and it still fits in three digits.
         inputs[2].text = UtilTools.StringBuilder(gold % 10);
@@ -188,6 +190,9 @@ public class GoldRewardPanel : PanelLogic
     IEnumerator IESpin()
     {
         _slider.interactable = false;
+        // One spin at a time, and the panel stays open until it has paid out.
+        Btn_Spin.GetComponent<Button>().interactable = false;
+        gameObject.FindChild<Button>("Close").interactable = false;
         InitCoinInputEff();
         CoinInputEff.DOMove(CoinInputTarget1.position, 0.4f).SetEase(Ease.OutQuad);
         CoinInputEff.DOScale(CoinInputTarget1.localScale, 0.4f).OnComplete(() =>

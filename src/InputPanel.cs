@@ -576,9 +576,9 @@ public class InputPanel : PanelLogic
             // and the deduplicated target letters are ignored.
             return randomList(levelInfo.ch_n.Split(';')[0].Replace(",", string.Empty));
         }
-        // n is the total number of buttons, so the dictionary adds n minus the target length extra
-        // letters. For example, n = 8 with a 5-letter target adds 3.
-        var newCount = levelInfo.n - targetString.Length;
+        // n is the total number of buttons, so the dictionary adds n minus the distinct target
+        // letters. For example, n = 8 with a 5-letter target of 4 distinct letters adds 4.
+        var newCount = levelInfo.n - word.Length;
         word += DicCheck.instance.GetRandomInput(word, newCount);
         return randomList(word);
     }
@@ -790,11 +790,8 @@ public class InputPanel : PanelLogic
                         Player.main.coinChange.AppendCalls(onCoinChange);
                         }).SetDelay(0.3f);
                 }
-                obj.transform.DOScale(0.5f, scale);
+                obj.transform.DOScale(0.5f, scale).OnComplete(() => GameObject.Destroy(obj));
                 coinCount++;
-                // The coin is destroyed in the same callback that starts its scale tween, so the
-                // scale is never seen.
-                GameObject.Destroy(obj);
                 SoundControl.Instance.PlaySound("coinget", 1f);
             }).SetDelay(0.1f * i);
         }

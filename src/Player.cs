@@ -60,7 +60,7 @@ public class Player{
             return false;
         }
         DateTime lastDate = new DateTime(lastSignTime);
-        if (DateTime.Now.Day == lastDate.Day)
+        if (DateTime.Now.Date == lastDate.Date)
         {
             return true;
         }
@@ -79,7 +79,7 @@ public class Player{
         }
 
         DateTime lastDate = new DateTime(GameFirstTime);
-        if (DateTime.Now.Day == lastDate.Day)
+        if (DateTime.Now.Date == lastDate.Date)
         {
             return true;
         }

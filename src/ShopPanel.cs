@@ -231,9 +231,8 @@ public class ShopPanel : PanelLogic
                                 coinFactory.GetComponent<Image>().DOFade(1, 0.2f);
                             }).SetDelay(0.3f);
                     }
-                    desCoinIns.transform.DOScale(0.5f, desScale);
+                    desCoinIns.transform.DOScale(0.5f, desScale).OnComplete(() => Destroy(desCoinIns));
                     coinCount++;
-                    Destroy(desCoinIns);
                     SoundControl.Instance.PlaySound("coinget");
                 }).SetDelay(0.1f * i);
         }

@@ -281,9 +281,8 @@ public class SignInPanel : PanelLogic
                         
                     }).SetDelay(0.3f);
                 }
-                obj.transform.DOScale(0.5f, time);
+                obj.transform.DOScale(0.5f, time).OnComplete(() => Destroy(obj));
                 coinCount++;
-                Destroy(obj);
                 SoundControl.Instance.PlaySound("coinget");
             }).SetDelay(0.1f*i);
              

@@ -17,7 +17,7 @@ public class TemplateData : ScriptableObject
 
     /// <summary>
     /// Non-generic base, so tables of any row type share one ScriptableObject type. The base
-    /// methods do nothing and report empty.
+    /// methods do nothing and report empty; GetAll lists what GetData yields.
     /// </summary>
     public virtual void Build(TextAsset text)
     {
@@ -50,7 +50,7 @@ public class TemplateData : ScriptableObject
 
 	public virtual object[] GetAll()
 	{
-		return null;
+		return new List<object>(GetData()).ToArray();
 	}
 
 	public virtual bool isEmpty()
@@ -117,6 +117,7 @@ public class TemplateDict<K, T> : TemplateData
     /// </summary>
     public override void BuildIni(string text)
     {
+        InstanceDic = this;
         List<T> list = new List<T>();
         if (text.Contains("="))
         {

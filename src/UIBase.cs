@@ -163,7 +163,7 @@ public class UIBase : MonoBehaviour
                 child.DORotate(new Vector3(angleX, aiteY, 0), 0);
             }
             //递归检测
-            HideMaterial(child, alpha);
+            HideMaterial(child, alpha, angleX, aiteY);
         }
     }
     /// <summary>
@@ -205,7 +205,7 @@ public class UIBase : MonoBehaviour
                 child.DORotate(new Vector3(angleX, aiteY, 0), 0);
             }
             //递归检测
-            RecoveryMaterial(child);
+            RecoveryMaterial(child, angleX, aiteY);
         }
     }
 }

@@ -31,5 +31,22 @@ public class LaunchTests
             Assert.Matches("== GuidePanel ==\n  Text \"游戏指引\"\n  Guide1 \".*\"\n  \\[14\\] LeftBtn \\(off\\)\n  \\[15\\] RightBtn\n  \\[16\\] Close\n$", screen);
             Assert.Contains("[speaker] enterLevel", play.Printed());
         }
+        // A repeated letter has one button, and the extra letters still make up the level's five.
+        using (var play = new Play(Play.Seen("CurrentAnswer=all")))
+        {
+            play.Do("tap Start");
+            Assert.Equal(5, play.Screen.Split("InputPrefab(Clone)").Length - 1);
+        }
+    }
+
+    [Fact]
+    public void ASignInOrFirstRunOnThisDayOfAnEarlierYearIsNotToday()
+    {
+        string yearAgo = DateTime.Now.AddYears(-1).Ticks.ToString();
+        using (var play = new Play("lastSignTime=" + yearAgo, "GameFirstTime=" + yearAgo))
+        {
+            Assert.Contains("== SignInPanel ==", play.Screen);
+            Assert.False(Player.main.CheckFirstDay());
+        }
     }
 }

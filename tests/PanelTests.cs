@@ -180,7 +180,7 @@ public class PanelTests
     [Fact]
     public void GoldSlotStakeIsClampedToTheBalance()
     {
-        using (var play = new Play())
+        using (var play = new Play("Star=10"))
         {
             play.Do("tap Open", "tap GoldReward");
             Assert.Contains("Input1 \"0\" #E70000\n  Input2 \"0\" #E70000\n  Input3 \"0\" #E70000\n", play.Screen);
@@ -191,6 +191,10 @@ public class PanelTests
             Assert.Contains("<Slider 0.43>\n  Input1 \"2\" #E70000\n  Input2 \"1\" #E70000\n  Input3 \"5\" #E70000\n", play.Screen);
             Assert.DoesNotContain("LockImage", play.Screen);
             Assert.Contains("] Btn_Spin\n", play.Screen);
+            // A spin costs 10 stars.
+            Player.main.Star = 9;
+            play.Do("slide Slider 0.2");
+            Assert.Contains("] Btn_Spin (off)", play.Screen);
         }
     }
 
@@ -201,8 +205,13 @@ public class PanelTests
         {
             play.Do("tap GoldReward", "slide Slider 1");
             Assert.Contains("Input1 \"5\" #00E700\n  Input2 \"0\" #00E700\n  Input3 \"0\" #00E700\n  LockImage \"锁\"", play.Screen);
-            var reels = new[] { "TR1", "TR2", "TR3", "TotleRate" }.Select(name => Object.FindObjectsOfType<Text>().Single(t => t.name == name)).ToList();
-            play.Do("tap Btn_Spin", "wait 3");
+            var reels = new[] { "TR1", "TR2", "TR3", "TotleRate", "StarText" }.Select(name => Object.FindObjectsOfType<Text>().Single(t => t.name == name)).ToList();
+            // A second tap and a Close during the spin neither spin again nor lose the stake.
+            play.Player.Tap("Btn_Spin");
+            play.Player.Tap("Btn_Spin");
+            GamePlayer.Run(1);
+            play.Player.Tap("Close");
+            play.Do("wait 7");
             Assert.Equal("x1.0", reels[0].text);
             var rates = reels.Take(3).Select(t => float.Parse(t.text.Replace("<color=red>", "").Replace("</color>", "").Replace("x", ""))).ToList();
             float total = rates[0] + rates[1] + rates[2];
@@ -210,6 +219,9 @@ public class PanelTests
             Assert.Equal(100 + (int)(500 * float.Parse(total.ToString())), Player.main.Coin);
             Assert.Equal(20, Player.main.Star);
             Assert.DoesNotContain("GoldRewardPanel", play.Screen);
+            // The closed panel no longer follows the stars.
+            Player.main.Star = 5;
+            Assert.Equal("20", reels[4].text);
         }
     }
 }

@@ -220,16 +220,16 @@ public class ServiceTests
             panel.FindMaterial(panel.transform);
             Material iconMaterial = underIcon.material;
 
-            panel.HideMaterial(panel.transform);
+            panel.HideMaterial(panel.transform, 0f, 0, 90);
             GamePlayer.Run(0.1f);
             Assert.Equal("UI/ImageEffect/Hide", image.material.name);
-            Assert.Equal(180, image.transform.eulerAngles.y);
+            Assert.Equal(90, image.transform.eulerAngles.y);
             Assert.Same(iconMaterial, underIcon.material);
 
-            panel.RecoveryMaterial(panel.transform);
+            panel.RecoveryMaterial(panel.transform, 0, 45);
             GamePlayer.Run(0.1f);
             Assert.Same(panel.MaterialDic["Image"], image.material);
-            Assert.Equal(0, image.transform.eulerAngles.y);
+            Assert.Equal(45, image.transform.eulerAngles.y);
         }
     }
 }

@@ -38,6 +38,7 @@ public class TableTests
         var built = new LevelInfoData();
         built.Build(new TextAsset(Rows));
         Assert.Equal(3, built.GetAll().Length);
+        Assert.Equal(3, ((TemplateData)built).GetAll().Length);
     }
 
     [Fact]
@@ -45,6 +46,7 @@ public class TableTests
     {
         var pairs = new TemplateDict<string, TxtTemplate>();
         pairs.BuildIni("a=1\r\nb=x=y[n]z\r\n=skipped\r\n");
+        Assert.Equal(2, pairs.GetData().Count());
         pairs.Init();
         Assert.Equal(new[] { "a", "b" }, pairs.GetAll().Select(t => t.Key));
         Assert.Equal("x=y\nz", pairs.GetTemplate("b").Value);

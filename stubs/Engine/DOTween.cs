@@ -218,6 +218,11 @@ namespace DG.Tweening
         public static T OnStepComplete<T>(this T t, TweenCallback action) where T : Tween { t.onStepComplete = action; return t; }
     }
 
+    public static class TweenExtensions
+    {
+        public static void Kill(this Tween t) { t.killed = true; }
+    }
+
     public static class ShortcutExtensions
     {
         public static int DOKill(this Component target, bool complete = false) { return DOTween.Kill(target); }
