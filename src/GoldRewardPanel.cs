@@ -78,6 +78,9 @@ public class GoldRewardPanel : PanelLogic
         greenColor = new Color(0, 231 / 255f, 0);
         maxGold = 500;
         _slider = gameObject.FindChild<Slider>("Slider");
+        // A spin locks the slider and Close; opening again frees them.
+        _slider.interactable = true;
+        gameObject.FindChild<Button>("Close").interactable = true;
         Tran_Board = gameObject.FindChild<Transform>("GoldReward");
         Tran_Board.localScale = Vector3.zero;
         CG = Tran_Board.GetComponent<CanvasGroup>();
@@ -116,6 +119,7 @@ public class GoldRewardPanel : PanelLogic
         {
             inputs[i] = gameObject.FindChild<Text>("Input" + (i + 1));
         }
+        _slider.onValueChanged.RemoveListener(OnValueChanged);
         _slider.onValueChanged.AddListener(OnValueChanged);
         OnValueChanged(0);
         // Keeps the star label in sync with later changes until Close. Calling it once fills it in
