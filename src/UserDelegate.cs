@@ -27,8 +27,11 @@ public class UserDelegate
     }
 }
 
+public delegate void UserDelegateFun(UserDelegateTriggle triggle,object[] args);
+public delegate void UserDelegateLinkerFun(UserDelegateTriggleLinker triggleLinker, object[] args);
+
 /// <summary>
-/// Named by the delegates in TokenManager.2.cs.
+/// Named by the delegates above.
 /// </summary>
 public class UserDelegateTriggle
 {

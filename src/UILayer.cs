@@ -1,8 +1,5 @@
 using UnityEngine;
 
-public delegate void UserDelegateFun(UserDelegateTriggle triggle,object[] args);
-public delegate void UserDelegateLinkerFun(UserDelegateTriggleLinker triggleLinker, object[] args);
-
 /// <summary>
 /// Layers are spaced out for in-between values: Top 6, Guide 10, SystemLockJoy 12, SystemTip 14,
 /// System 16, Loading 18.
