@@ -85,9 +85,9 @@ public class CellSizeFitter : MonoBehaviour {
                 gridLayoutGroup3.spacing = new Vector2(Mathf.Min(3, tempspace), 16f);
                 break;
         }
-        StartCoroutine(fir());
+        StartCoroutine(DisableLayoutGroups());
     }
-    IEnumerator fir()
+    IEnumerator DisableLayoutGroups()
     {
         // Waits one frame, then until the end of the next one, so layout has run before the groups
         // are switched off.

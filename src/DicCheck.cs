@@ -42,10 +42,10 @@ public class DicCheck : MonoBehaviour {
 	}
     void LoadLevel()
     {
-        ResourceManager.LoadRes("All3", dq);
-        ResourceManager.LoadRes("All4", dr);
-        ResourceManager.LoadRes("All5", ds);
-        ResourceManager.LoadRes("Random", dt);
+        ResourceManager.LoadRes("All3", OnAll3Loaded);
+        ResourceManager.LoadRes("All4", OnAll4Loaded);
+        ResourceManager.LoadRes("All5", OnAll5Loaded);
+        ResourceManager.LoadRes("Random", OnRandomLoaded);
     }
     public string GetRandomInput(string word,int count)
     {
@@ -62,7 +62,7 @@ public class DicCheck : MonoBehaviour {
         }
         return temp;
     }
-    void dq(object[] args)
+    void OnAll3Loaded(object[] args)
     {
         TextAsset textAsset = (TextAsset)args[0];
         // Splits on CR and LF separately and drops empty entries, so CRLF and LF files give the
@@ -70,19 +70,19 @@ public class DicCheck : MonoBehaviour {
         string[] words = textAsset.text.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
         answers3 = new List<string>(words);
     }
-    void dr(object[] args)
+    void OnAll4Loaded(object[] args)
     {
         TextAsset textAsset = (TextAsset)args[0];
         string[] words = textAsset.text.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
         answers4 = new List<string>(words);
     }
-    void ds(object[] args)
+    void OnAll5Loaded(object[] args)
     {
         TextAsset textAsset = (TextAsset)args[0];
         string[] words = textAsset.text.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
         answers5 = new List<string>(words);
     }
-    void dt(object[] args)
+    void OnRandomLoaded(object[] args)
     {
         TextAsset textAsset = (TextAsset)args[0];
         string[] words = textAsset.text.Split("\r\n".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);

@@ -372,10 +372,10 @@ public class InputPanel : PanelLogic
             this.ContinueBtn.transform.DOScale(1f, 0.4f).SetUpdate(true).SetEase(Ease.OutBack).SetDelay(1.5f).OnComplete(()=>{
             });
         });
-        TimerManager.AddDelayTimer("waitWin", 0.8f, num2 =>
+        TimerManager.AddDelayTimer("waitWin", 0.8f, args =>
         {
             SoundControl.Instance.PlaySound("level clear", 1f);
-            TimerManager.AddDelayTimer("waitWin2", 0.45f, num3 =>
+            TimerManager.AddDelayTimer("waitWin2", 0.45f, args =>
             {
                 PlayDaziAni(1);
                 this.WordCount.text = ":" + inputanswer.Count;
@@ -403,7 +403,7 @@ public class InputPanel : PanelLogic
                     // 0.08 s to land on the impact.
                     this.Clear.transform.localScale = 2f * Vector3.one;
                     this.Clear.transform.DOScale(Vector3.one, 0.2f);
-                    TimerManager.AddDelayTimer("delayStamp", 0.08f, delegate(object[] args5)
+                    TimerManager.AddDelayTimer("delayStamp", 0.08f, delegate(object[] args)
                     {
                         SoundControl.Instance.PlaySound("Stamp", 1f);
                     });

@@ -6,10 +6,10 @@ using Object = UnityEngine.Object;
 public class ResourceManager  {
     public static void LoadGameObject(string path, Action<GameObject> callback)
     {
-        GameObject run = Resources.Load(path) as GameObject;
-        if (run != null)
+        GameObject prefab = Resources.Load(path) as GameObject;
+        if (prefab != null)
         {
-            callback(run);
+            callback(prefab);
         }
     }
 

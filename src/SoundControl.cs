@@ -28,12 +28,12 @@ public class SoundControl : MonoBehaviour {
             AudioClip clip = args[0] as AudioClip;
             // Each effect gets its own AudioSource so overlapping sounds play together. Update
             // removes it once it stops.
-            AudioSource ouAudio = this.gameObject.AddComponent<AudioSource>();
-            audioSources.Add(ouAudio);
-            ouAudio.clip = clip;
-            ouAudio.volume = 0.5f;
-            ouAudio.pitch = _pitch;
-            ouAudio.Play();
+            AudioSource audioSource = this.gameObject.AddComponent<AudioSource>();
+            audioSources.Add(audioSource);
+            audioSource.clip = clip;
+            audioSource.volume = 0.5f;
+            audioSource.pitch = _pitch;
+            audioSource.Play();
         });
     }
 

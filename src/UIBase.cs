@@ -130,7 +130,7 @@ public class UIBase : MonoBehaviour
         // Only MaterialCache is released. materialDic keeps its stored copies.
         MaterialCache.Release();
     }
-    public void HideMaterial(Transform parent, float alpha = 0f, int angleX = 0, int aiteY = 180)
+    public void HideMaterial(Transform parent, float alpha = 0f, int angleX = 0, int angleY = 180)
     {
         // Objects whose names contain "Icon" or "BG" (case-sensitive) are left as they are, along
         // with everything below them.
@@ -147,7 +147,7 @@ public class UIBase : MonoBehaviour
             material.SetFloat("_Alpha", alpha);
             material.SetTexture("_MainTex", p.mainTexture);
             p.material = material;
-            parent.DORotate(new Vector3(angleX, aiteY, 0), 0);
+            parent.DORotate(new Vector3(angleX, angleY, 0), 0);
             return;
         }
         for (int i = 0; i < parent.childCount; i++)
@@ -160,17 +160,17 @@ public class UIBase : MonoBehaviour
                 material.SetFloat("_Alpha", alpha);
                 material.SetTexture("_MainTex", g.mainTexture);
                 g.material = material;
-                child.DORotate(new Vector3(angleX, aiteY, 0), 0);
+                child.DORotate(new Vector3(angleX, angleY, 0), 0);
             }
             //递归检测
-            HideMaterial(child, alpha, angleX, aiteY);
+            HideMaterial(child, alpha, angleX, angleY);
         }
     }
     /// <summary>
     /// Puts back the copies stored by FindMaterial. A Graphic with no stored copy first gets one
     /// made from its current material.
     /// </summary>
-    public void RecoveryMaterial(Transform parent, int angleX = 0, int aiteY = 0)
+    public void RecoveryMaterial(Transform parent, int angleX = 0, int angleY = 0)
     {
         if (parent.name.Contains("Icon") || (parent.gameObject.name.Contains("BG") && !parent.gameObject.name.Contains("Bgoff")))
         {
@@ -188,7 +188,7 @@ public class UIBase : MonoBehaviour
             // The stored instance itself is assigned, so later changes to this Graphic's material
             // also change the stored copy.
             p.material = materialDic[parent.name];
-            parent.DORotate(new Vector3(angleX, aiteY, 0), 0);
+            parent.DORotate(new Vector3(angleX, angleY, 0), 0);
             return;
         }
         for (int i = 0; i < parent.childCount; i++)
@@ -202,10 +202,10 @@ public class UIBase : MonoBehaviour
                     materialDic.Add(child.name, new Material(child.GetComponent<Graphic>().material));
                 }
                 g.material = materialDic[child.name];
-                child.DORotate(new Vector3(angleX, aiteY, 0), 0);
+                child.DORotate(new Vector3(angleX, angleY, 0), 0);
             }
             //递归检测
-            RecoveryMaterial(child, angleX, aiteY);
+            RecoveryMaterial(child, angleX, angleY);
         }
     }
 }
