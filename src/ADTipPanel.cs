@@ -24,19 +24,19 @@ public class ADTipPanel : PanelLogic
 
     protected override void OnInit()
     {
-        MaskBG = Extensions.FindChild<Image>(this.gameObject, "MaskBG");
-        CoinInfo = Extensions.FindChild(this.gameObject, "CoinInfo");
-        _Open = Extensions.FindChild<Button>(this.gameObject, "Open");
-        noad = Extensions.FindChild(this.gameObject, "noad");
-        noreward = Extensions.FindChild(this.gameObject, "noreward");
-        coinPrefab = Extensions.FindChild(this.gameObject, "coinPrefab");
-        CoinText = Extensions.FindChild<Text>(this.gameObject, "CoinText");
-        coinTarget = Extensions.FindChild(this.gameObject, "coinTarget");
+        MaskBG = gameObject.FindChild<Image>("MaskBG");
+        CoinInfo = gameObject.FindChild("CoinInfo");
+        _Open = gameObject.FindChild<Button>("Open");
+        noad = gameObject.FindChild("noad");
+        noreward = gameObject.FindChild("noreward");
+        coinPrefab = gameObject.FindChild("coinPrefab");
+        CoinText = gameObject.FindChild<Text>("CoinText");
+        coinTarget = gameObject.FindChild("coinTarget");
 
-        coinFactory = Extensions.FindChild(this.gameObject, "coinFactory");
+        coinFactory = gameObject.FindChild("coinFactory");
         CoinText.text = Player.main.Coin + "";
         canClose = false;
-        ScaleRoot = Extensions.FindChild<CanvasGroup>(this.gameObject, "ScaleRoot");
+        ScaleRoot = gameObject.FindChild<CanvasGroup>("ScaleRoot");
 
         MaskBG.DOFade(0.75f, 0.2f);
         BindButton("Close", () =>

@@ -14,7 +14,7 @@ public class Chapter : UIBase
         // Shown only when the previous chapter is complete; a chapter with no Front is always
         // shown.
         gameObject.SetActive(CheckAilviliable());
-        BindButton(gameObject.GetComponent<Button>(), new UnityEngine.Events.UnityAction(OnClick), UIBase.ButtonAniType.shake, true, 0f, 118);
+        BindButton(gameObject.GetComponent<Button>(), OnClick, UIBase.ButtonAniType.shake, true, 0f, 118);
     }
 
     void Update()

@@ -56,7 +56,7 @@ public class GoldRewardPanel : PanelLogic
         base.OnOpen(showParams);
 
         // The close button fades and scales out before hiding, through CloseScene.
-        BindButton("Close", new UnityEngine.Events.UnityAction(CloseScene), UIBase.ButtonAniType.shake, false, false,118);
+        BindButton("Close", CloseScene, UIBase.ButtonAniType.shake, false, false,118);
 
         CoinInputEff = gameObject.FindChild<Transform>("CoinInputEff");
         TotleRate = gameObject.FindChild<Text>("TotleRate");
@@ -156,13 +156,13 @@ public class GoldRewardPanel : PanelLogic
     private void OnValueChanged(float value)
     {
         // The slider maps 0..1 to 0..maxGold. If that exceeds the balance, it is snapped back to
-        // Coin/500 and value follows the clamped slider. A zero balance therefore forces 0 and
+        // Coin/maxGold and value follows the clamped slider. A zero balance therefore forces 0 and
         // disables Spin, as do fewer than the 10 stars that a spin costs.
         int gold = (int)(maxGold * value);
         if (gold > Player.main.Coin)
         {
             gold = Player.main.Coin;
-            _slider.value = gold / 500f;
+            _slider.value = gold / (float)maxGold;
             value = _slider.value;
         }
         Btn_Spin.GetComponent<Button>().interactable = value != 0 && Player.main.Star >= 10;
@@ -357,7 +357,7 @@ public class GoldRewardPanel : PanelLogic
         int coinCount = 0;
         for (int i = 0; i < 20; i++)
         {
-            GameObject obj = Instantiate(coinPrefab, coinFactory1) as GameObject;
+            GameObject obj = Instantiate(coinPrefab, coinFactory1);
             obj.gameObject.SetActive(true);
             obj.transform.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(Random.Range(-0.66f, 1.72f), Random.Range(0.7f, 2f), 0);
             obj.transform.GetComponent<RectTransform>().DOLocalMoveY(-0.1f, Random.Range(1f, 1.4f)).OnComplete(() =>

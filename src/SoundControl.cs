@@ -52,7 +52,7 @@ public class SoundControl : MonoBehaviour {
         ResourceManager.LoadRes(ResourceDefine.Sounds+s, (args) =>
         {
             AudioClip clip = args[0] as AudioClip;
-            BG = this.gameObject.AddComponent<AudioSource>() as AudioSource;
+            BG = this.gameObject.AddComponent<AudioSource>();
             BG.loop = true;
             BG.clip = clip;
             BG.pitch = _pitch;
